@@ -27,9 +27,9 @@ public class CasinoTests : GameTest
     public void ClockStopsAtZeroAndResets()
     {
         TimerCounter timer = Scenes.Text("Timer", null, "").gameObject.AddComponent<TimerCounter>();
-        for (int i = 0; i < 700; i++)
+        for (int i = 0; i < 1000; i++)
         {
-            Engine.Step(1f);
+            Engine.Step(0.7f);
         }
         Assert.Equal("00:00", Text("Timer"));
         timer.ResetTimer();
