@@ -37,9 +37,9 @@ public class MainMenuUI : MonoBehaviour
         // Setup button references
         menuButtons = new RectTransform[]
         {
-            playButton.GetComponent<RectTransform>(),
-            creditsButton.GetComponent<RectTransform>(),
-            quitButton.GetComponent<RectTransform>()
+            playButton != null ? playButton.GetComponent<RectTransform>() : null,
+            creditsButton != null ? creditsButton.GetComponent<RectTransform>() : null,
+            quitButton != null ? quitButton.GetComponent<RectTransform>() : null
         };
     }
 

@@ -23,7 +23,7 @@ public class TimerCounter : MonoBehaviour
         {
             if (timeRemaining > 0)
             {
-                timeRemaining -= Time.deltaTime;
+                timeRemaining = Mathf.Max(timeRemaining - Time.deltaTime, 0f);
                 UpdateTimerDisplay();
             }
             else
